@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class EnemyFiring : MonoBehaviour
+{
+    public Transform player;
+    public Transform target;
+}
