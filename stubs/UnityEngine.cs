@@ -290,7 +290,7 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) => Console.WriteLine(message);
+        public static void Log(object message) => Engine.Print(message?.ToString());
     }
 
     public class WaitForSeconds
