@@ -47,8 +47,8 @@ public class DamageManager : MonoBehaviour
     /// </summary>
     public void ApplyDamage( int damage )
 	{
-		// Only negative HP stops a hit, so a hit landing at exactly 0 still runs.
-		if( HP < 0 )
+		// A form at 0 HP is dead: a later hit in the same frame does nothing.
+		if( HP <= 0 )
 			return;
 
 		if( HitSound.Length > 0 )

@@ -22,7 +22,7 @@ public class DamageManagerEnemy : MonoBehaviour
 	/// </summary>
 	public void ApplyDamage( int damage )
 	{
-		if( HP < 0 )
+		if( HP <= 0 )
 			return;
 
 		if( HitSound.Length > 0 )
@@ -30,8 +30,8 @@ public class DamageManagerEnemy : MonoBehaviour
         Debug.Log("health before" + HP);
         HP -= this.damage;
         Debug.Log("health after" + HP);
-        // Death and task completion happen only on level 1. On other levels HP keeps falling until
-        // a negative value blocks further hits.
+        // Death and task completion happen only on level 1. On other levels HP falls to 0, which
+        // blocks further hits.
         if (HP <= 0 && GameManager.Instance.CurrentLevel == 1 && count==0)
         {
             Dead();

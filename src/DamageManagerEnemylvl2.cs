@@ -33,7 +33,7 @@ public class DamageManagerEnemylvl2 : MonoBehaviour  // DM
     //Call ApplyDamage to apply damage
     public void ApplyDamage(int damage)  // DM
     {
-        if (HP < 0)  // DM
+        if (HP <= 0)  // DM
         {
             return;  // DM
         }

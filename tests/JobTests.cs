@@ -99,10 +99,11 @@ public class JobTests
         var receiver = enemy.AddComponent<DeathReceiver>();
         Hit("Enemy1", 7);
         Shown(false, "LevelComplete");
+        enemy.SendMessage("ApplyDamage", 50);
         Hit("Enemy1", 1);
         Assert.Equal(!dies, (bool)enemy);
         Assert.Equal(dies, receiver.dead);
-        Assert.Equal(dies, Get("Explosion(Clone)") != null);
+        Assert.Equal(dies ? 1 : 0, Engine.objects.Count(o => o.name == "Explosion(Clone)"));
         Assert.Equal(dies, Get("LevelComplete").activeSelf);
     }
 
@@ -123,7 +124,10 @@ public class JobTests
         for (int i = 1; i <= kills; i++)
         {
             Shown(false, "LevelComplete");
-            Hit("Enemy" + i, 8);
+            Hit("Enemy" + i, 7);
+            // A second hit in the death frame, before the deferred destroy, counts no second kill.
+            Get("Enemy" + i).SendMessage("ApplyDamage", 50);
+            Hit("Enemy" + i, 1);
         }
         Shown(true, "LevelComplete");
         Assert.False(first);
