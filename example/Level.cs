@@ -57,17 +57,19 @@ public static class Level
             firing.player = robot.transform;
             firing.target = controls.tempGameObjectInsideRobot.transform;
             var health = Bar(enemy.name + "Health");
-            health.SetActive(false);
             if (level == 1)
             {
                 Damage(enemy.AddComponent<DamageManagerEnemy>(), health).enemy = enemy;
             }
             else
             {
+                health.SetActive(false);
                 enemy.AddComponent<bl_MiniMapItem>();
                 Damage(enemy.AddComponent<DamageManagerEnemylvl2>(), health).enemy = enemy;
             }
         }
+        // The scene's first frame: every component starts before any input, a button's tap included.
+        Engine.Frame(FrameTime);
     }
 
     // The scene's object of that name, shown or hidden; null when there is none.

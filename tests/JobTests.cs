@@ -118,7 +118,6 @@ public class JobTests
     public void KillsAcrossTheLevelCompleteTheTask(int level, int kills)
     {
         Level.Build(level);
-        Engine.Frame(Level.FrameTime);
         Shown(true, "Enemy1Health");
         var first = Get("Enemy1");
         for (int i = 1; i <= kills; i++)
@@ -163,7 +162,6 @@ public class JobTests
     public void FormButtonToggleCountsItsOwnCalls()
     {
         Level.Build(1);
-        Engine.Frame(Level.FrameTime);
         var controller = Get<TransformingRobotUserController>("Robot");
         string After(System.Action button)
         {
