@@ -124,7 +124,7 @@ public class JobTests
         {
             Shown(false, "LevelComplete");
             Hit("Enemy" + i, 7);
-            // A second hit in the death frame, before the deferred destroy, counts no second kill.
+            // The killing hit, then a second in its frame before the deferred destroy: no second kill.
             Get("Enemy" + i).SendMessage("ApplyDamage", 50);
             Hit("Enemy" + i, 1);
         }
